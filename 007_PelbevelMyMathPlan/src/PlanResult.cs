@@ -1,0 +1,16 @@
+using Pelbevel.MyMath.Matrix;
+namespace Pelbevel.MyMath.Plan
+{
+	/// <summary>
+	/// Summary description for PlanResult.
+	/// </summary>
+	public class PlanResult
+	{
+		/// <summary>
+		/// ResultType is never set by GetResult; X, B, V stay null unless the result is Normal.
+		/// </summary>
+		public LinearPlanResultType ResultType;
+		public VectorD X,B,V;
+		public double MaxOrMin;
+	}
+}
