@@ -19,9 +19,10 @@ namespace Pelbevel.MyMath.Plan
 		public LinearPlanResultType GetResult(out PlanResult res)
 		{
 			res=new PlanResult();
-			LinearPlanResultType exitCode = LinearPlanResultType.None;
+			LinearPlanResultType exitCode = LinearPlanResultType.Normal;
 			if(!_isDone)
 				exitCode=Calculate();
+			res.ResultType=exitCode;
 			if(exitCode==LinearPlanResultType.Normal)
 			{
 				res.X=new VectorD(this._x);
@@ -185,7 +186,7 @@ namespace Pelbevel.MyMath.Plan
 
 			SquareMatrixD invA=default(SquareMatrixD);
 			//A_H^-1
-			if(!A_H.Div(ref invA))
+			if(!A_H.Div(out invA))
 				return LinearPlanResultType.Error;
 			
 			verify=new VectorD(ExpA.Cols);

@@ -7,7 +7,7 @@ namespace Pelbevel.MyMath.Plan
 	public class PlanResult
 	{
 		/// <summary>
-		/// ResultType is never set by GetResult; X, B, V stay null unless the result is Normal.
+		/// ResultType is the code GetResult returns; X, B, V stay null unless the result is Normal.
 		/// </summary>
 		public LinearPlanResultType ResultType;
 		public VectorD X,B,V;

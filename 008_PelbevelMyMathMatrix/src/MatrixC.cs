@@ -1,4 +1,4 @@
-using Pelbevel.MyMath.General;
+using Pelbevel.MyMath;
 
 namespace Pelbevel.MyMath.Matrix {
 /// <summary>

@@ -702,6 +702,29 @@ namespace Pelbevel.MyMath.Matrix
             return p;
         }
 
+        /// <summary>
+        /// Matrix product A·B. Example: [[1,2],[3,4]]·[[5,6],[7,8]] = [[19,22],[43,50]].
+        /// </summary>
+        public static MatrixD operator *(MatrixD A, MatrixD B)
+        {
+            if(A.Cols!=B.Rows)
+            {
+                throw new MyMathException("Error at \"operator * (MatrixD A, MatrixD B)\" : A.Cols!=B.Rows");
+            }
+            MatrixD m=new MatrixD(A.Rows, B.Cols);
+            for(int i=0; i<A.Rows; i++)
+            {
+                for(int k=0; k<B.Cols; k++)
+                {
+                    for(int j=0; j<A.Cols; j++)
+                    {
+                        m[i,k]+=A[i,j]*B[j,k];
+                    }
+                }
+            }
+            return m;
+        }
+
         public static MatrixD operator -(MatrixD m)
         {
             MatrixD mm=new MatrixD(m);
