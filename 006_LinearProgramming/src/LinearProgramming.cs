@@ -178,8 +178,10 @@ namespace LinearProgramming
         /// </summary>
         public void UpdateObjFunction()
         {
-            double[] coeffs = new double[ObjFunctionSummands.Count];
-            int[] vars = new int[ObjFunctionSummands.Count];
+            // One slot more than the summands, so that an empty objective still has a first
+            // element to pass; only Count entries are sent.
+            double[] coeffs = new double[ObjFunctionSummands.Count + 1];
+            int[] vars = new int[ObjFunctionSummands.Count + 1];
             int i = 0;
 
             foreach (ObjFunctionSummand s in ObjFunctionSummands)
@@ -593,10 +595,10 @@ namespace LinearProgramming
 
         public new void Remove()
         {
-            dnegSummand.Var.Remove();
-            dposSummand.Var.Remove();
             dnegSummand.Remove();
             dposSummand.Remove();
+            dnegSummand.Var.Remove();
+            dposSummand.Var.Remove();
             base.Remove();
         }
 
