@@ -71,23 +71,23 @@ namespace TableTest
             Area ar;
             ar = spec.AddArea( row1, col1, control );
 
-            ar.HAlignment = ALM.HorizontalAlignment.Left;
-            ar.VAlignment = ALM.VerticalAlignment.Top;
+            ar.HAlignment = ALM.HorizontalAlignment.LEFT;
+            ar.VAlignment = ALM.VerticalAlignment.TOP;
 
             control = new System.Windows.Forms.Button();
             control.Text = "A2";
             this.Controls.Add( control );
             ar = spec.AddArea( row3, col1, control );
-            ar.HAlignment = ALM.HorizontalAlignment.Right;
-            ar.VAlignment = ALM.VerticalAlignment.Bottom;
+            ar.HAlignment = ALM.HorizontalAlignment.RIGHT;
+            ar.VAlignment = ALM.VerticalAlignment.BOTTOM;
 
             control = new System.Windows.Forms.Button();
             control.Text = "A3";
             this.Controls.Add( control );
             ar = spec.AddArea( row2, col1, control );
 
-            ar.HAlignment = ALM.HorizontalAlignment.Center;
-            ar.VAlignment = ALM.VerticalAlignment.Center;
+            ar.HAlignment = ALM.HorizontalAlignment.CENTER;
+            ar.VAlignment = ALM.VerticalAlignment.CENTER;
 
             // Without these equalities the three row heights would be left undetermined; with them
             // each row takes one third of the form's height.

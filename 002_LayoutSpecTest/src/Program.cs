@@ -17,8 +17,8 @@ namespace LayoutSpecTest
             Area area3 = spec.AddArea(spec.Left, tab2, spec.Right, spec.Bottom);
             // 2*tab1 - Right = 0 ties the vertical divider to half of Right, so a Right of 200
             // puts tab1 at 100.
-            spec.AddConstraint(new double[2] { 2, -1 }, new Variable[2] { tab1, spec.Right }, OperatorType.Equal, 0);
-            spec.AddConstraint(new double[2] { 2, -1 }, new Variable[2] { tab2, spec.Bottom }, OperatorType.Equal, 0);
+            spec.AddConstraint(new double[2] { 2, -1 }, new Variable[2] { tab1, spec.Right }, OperatorType.EQ, 0);
+            spec.AddConstraint(new double[2] { 2, -1 }, new Variable[2] { tab2, spec.Bottom }, OperatorType.EQ, 0);
             Console.WriteLine(spec.MinSize + ", " + spec.PreferredSize + ", " + spec.MaxSize);
 
             // Only area3 gets a limit, so the following line shows how it alone changes the

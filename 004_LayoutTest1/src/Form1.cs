@@ -213,6 +213,22 @@ namespace LayoutTest1
 
     }
 
+    /// <summary>
+    /// Shows the form; "resize areas_min areas_max n_layouts n_resizes" or "constraints
+    /// n_constraints n_areas n_layouts n_resizes" runs that measurement instead, with no window.
+    /// </summary>
+    [STAThread]
+    static void Main(string[] args)
+    {
+      Form1 form = new Form1();
+      if (args.Length == 0)
+        Application.Run(form);
+      else if (args[0] == "resize")
+        form.testResize(int.Parse(args[1]), int.Parse(args[2]), int.Parse(args[3]), int.Parse(args[4]));
+      else if (args[0] == "constraints")
+        form.testConstraints(int.Parse(args[1]), int.Parse(args[2]), int.Parse(args[3]), int.Parse(args[4]));
+    }
+
     #region LayoutEngine
 
     /// <summary>
