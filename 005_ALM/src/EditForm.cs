@@ -915,7 +915,7 @@ namespace ALM
             String constr = constraintBox.SelectedItem.ToString();
             if (constraintBox.SelectedItem is SoftConstraint)
             {
-                constEquationBox.Text = constr.Substring(0, constr.IndexOf(";") - 1);
+                constEquationBox.Text = constr.Substring(0, constr.IndexOf(";"));
                 posPenaltyTextBox.Text = ((SoftConstraint)constraintBox.SelectedItem).PenaltyPos.ToString();
                 negPenaltyTextBox.Text = ((SoftConstraint)constraintBox.SelectedItem).PenaltyNeg.ToString();
             }
