@@ -67,6 +67,26 @@ namespace Tests
             Assert.Equal(ResultType.OPTIMAL, ls.Solve());
             Assert.Equal(42, ls.ObjectiveValue, 9);
             Assert.Equal(4, x.Value, 9);
+
+            // Bounds, removed constraints and removed variables drop the presolved copy too.
+            ls.Presolve();
+            y.Max = 5;
+            ls.Solve();
+            Assert.Equal(5, y.Value, 9);
+            ls.Presolve();
+            y.SetRange(0, 9);
+            ls.Solve();
+            Assert.Equal(4 * 3 + 6 * 5, ls.ObjectiveValue, 9);
+            // Without 2y<=12, c (3x+2y<=24) gives x=2, y=9.
+            ls.Presolve();
+            ls.Constraints[0].Remove();
+            ls.Solve();
+            Assert.Equal(2 * 3 + 9 * 5, ls.ObjectiveValue, 9);
+            ls.Presolve();
+            x.Remove();
+            ls.Solve();
+            Assert.Equal(9, y.Value, 9);
+            Assert.Equal(9 * 5, ls.ObjectiveValue, 9);
         }
 
         [Fact]
@@ -93,10 +113,14 @@ namespace Tests
             ls.Solve();
             Assert.Equal(2, s.Dneg.Value, 9);
             Assert.Equal(3 + 2 * 0.5, ls.ObjectiveValue, 9);
-            s.ChangeLeftSide(new[] { 2.0 }, new[] { a });
+            // Through the Constraints list, as the editor holds it, the change and the removal
+            // still take the penalty columns along: 0.5a>=5 stays soft.
+            Constraint held = ls.Constraints[1];
+            held.ChangeLeftSide(new[] { 0.5 }, new[] { a });
             ls.Solve();
-            Assert.Equal(3, ls.ObjectiveValue, 9);
-            s.Remove();
+            Assert.Equal(3, a.Value, 9);
+            Assert.Equal(3 + 3.5 * 0.5, ls.ObjectiveValue, 9);
+            held.Remove();
             Assert.Single(ls.Variables);
             Assert.Equal(ResultType.OPTIMAL, ls.Solve());
             Assert.Equal(3, ls.ObjectiveValue, 9);

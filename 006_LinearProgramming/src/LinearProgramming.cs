@@ -31,8 +31,8 @@ namespace LinearProgramming
         /// <summary>
         /// set_bounds always takes both bounds, so changing one resends the other cached value too.
         /// </summary>
-        public double Min { get { return min; } set { min = value; lpsolve.set_bounds(ls.lp, Index, min, max); } }
-        public double Max { get { return max; } set { max = value; lpsolve.set_bounds(ls.lp, Index, min, max); } }
+        public double Min { get { return min; } set { min = value; lpsolve.set_bounds(ls.lp, Index, min, max); ls.RemovePresolved(); } }
+        public double Max { get { return max; } set { max = value; lpsolve.set_bounds(ls.lp, Index, min, max); ls.RemovePresolved(); } }
  
 		/// <summary>
 		/// The value of the variable found by <see cref="LinearSpec.Presolve"/> or <see cref="LinearSpec.Solve"/>.
@@ -62,6 +62,7 @@ namespace LinearProgramming
 			this.min = min;
 			this.max = max;
 			lpsolve.set_bounds(ls.lp, Index, min, max);
+			ls.RemovePresolved();
 		}
 
 		public override string ToString()
@@ -88,6 +89,7 @@ namespace LinearProgramming
         public void Remove() {
             lpsolve.del_column(ls.lp, Index);
             ls.Variables.Remove(this);
+            ls.RemovePresolved();
         }
 	}
 	
@@ -359,6 +361,7 @@ namespace LinearProgramming
 		}
 
 		public void Remove() {
+            RemovePresolved();
             lpsolve.delete_lp(lp);
         }
 	}
@@ -383,7 +386,7 @@ namespace LinearProgramming
         public Variable[] Vars { get { return vars; } }
 
 
-        public void ChangeLeftSide(double[] coeffs, Variable[] vars)
+        public virtual void ChangeLeftSide(double[] coeffs, Variable[] vars)
         {
             if (coeffs.Length != vars.Length)
                 throw new Exception("Number of coefficients and number of variables in a constraint must be equal.");
@@ -466,10 +469,11 @@ namespace LinearProgramming
             ls.Constraints.Add(this);
         }
 
-        public void Remove()
+        public virtual void Remove()
         {
             lpsolve.del_constraint(ls.lp, Index);
             ls.Constraints.Remove(this);
+            ls.RemovePresolved();
         }
     }
 
@@ -485,7 +489,7 @@ namespace LinearProgramming
         public readonly Variable Dpos, Dneg;
         ObjFunctionSummand dnegSummand, dposSummand;
 
-        public new void ChangeLeftSide(double[] coeffs, Variable[] vars)
+        public override void ChangeLeftSide(double[] coeffs, Variable[] vars)
         {
             if (coeffs.Length != vars.Length)
                 throw new Exception("Number of coefficients and number of variables in a constraint must be equal.");
@@ -593,7 +597,7 @@ namespace LinearProgramming
             ls.Constraints.Add(this);
         }
 
-        public new void Remove()
+        public override void Remove()
         {
             dnegSummand.Remove();
             dposSummand.Remove();
