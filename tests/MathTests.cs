@@ -54,6 +54,7 @@ namespace Tests
             Polynomial p = new Polynomial("-2x3+0.5");
             Assert.Equal(3, p.HighestPower);
             Assert.Equal(-15.5, p.y(2));
+            Assert.Equal(25, new Polynomial("25").y(2));
             Assert.Equal("-2x3", (new Polynomial("x0") - new Polynomial("x0+2x3")).ToString());
         }
     }

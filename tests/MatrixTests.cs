@@ -109,6 +109,13 @@ namespace Tests
             Assert.Equal(1, Math.Abs(e[0].i), 9);
             Assert.Equal(-e[0].i, e[1].i, 9);
 
+            // Real eigenvalues of a 2x2 block with zero trace, and a first shift column starting with 0.
+            Assert.True(new SquareMatrixD("0,1\n1,0").EQR(1e-10, 60, out e));
+            Assert.Equal(new[] { -1.0, 1 }, new[] { Math.Min(e[0].r, e[1].r), Math.Max(e[0].r, e[1].r) });
+            Assert.True(new SquareMatrixD("0,1,0\n1,1,2\n0,1,1").EQR(1e-12, 60, out e));
+            Assert.Equal(2, e[0].r + e[1].r + e[2].r, 9);
+            Assert.Equal(-1, Math.Min(e[0].r, Math.Min(e[1].r, e[2].r)), 9);
+
             SquareMatrixD s = new SquareMatrixD("2,1,1\n1,3,1\n1,1,4");
             SquareMatrixD h = s.Hessenberg();
             Assert.Equal(0, h[2, 0], 12);
@@ -124,7 +131,28 @@ namespace Tests
             for (int row = 0; row < 3; row++)
                 for (int col = 0; col < 3; col++)
                     Assert.Equal(0, back[row, col], 12);
+            Assert.False(new SquareMatrixD("0,1\n0,2").QRParse(out q, out r));
             Assert.Throws<MyMathException>(() => new SquareMatrixD("1,2,3\n4,5,6"));
+        }
+
+        [Fact]
+        public void NumbersAreWrittenAndReadWithAPointInAnyCulture()
+        {
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                MatrixD m = new MatrixD("1.5,2\n3,-4.25");
+                Assert.Equal("1.5,2\r\n3,-4.25\r\n", m.ToString());
+                Assert.Equal(m.ToString(), new MatrixD(m.ToString()).ToString());
+                Assert.Equal("0.5,2", new VectorD(new VectorD("0.5,2").ToString()).ToString());
+                Assert.Equal("(0.5,-1.5)", new ComplexNumber(new ComplexNumber(0.5, -1.5).ToString()).ToString());
+                Assert.Equal(1.5, new PointD("(1.5,-2)").x);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
     }
 }

@@ -275,6 +275,7 @@ namespace Pelbevel.MyMath.Plan
 
 
 			// veryfying answer
+			this._resB=new VectorD(ExpA.Rows);
 			for(i=0;i<ExpA.Rows;i++)
 				for(j=0;j<_A.Cols;j++)
 					this._resB[i]+=ExpA[i,j]*_x[j];

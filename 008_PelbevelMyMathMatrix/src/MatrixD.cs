@@ -498,7 +498,7 @@ namespace Pelbevel.MyMath.Matrix
                     }
                     else
                     {
-                        v[i][j]=System.Convert.ToDouble(vv[j]);
+                        v[i][j]=System.Convert.ToDouble(vv[j], System.Globalization.CultureInfo.InvariantCulture);
                     }
                 }
             }
@@ -587,9 +587,8 @@ namespace Pelbevel.MyMath.Matrix
         }
 
         /// <summary>
-        /// Each row is written as comma-separated values ending in "\r\n". Values use the current
-        /// culture's ToString, so the constructor that takes a string reads them back only in
-        /// cultures with '.' decimals.
+        /// Each row is written as comma-separated values ending in "\r\n". Values are written with
+        /// '.' decimals in every culture, as the constructor that takes a string reads them.
         /// </summary>
         public override string ToString()
         {
@@ -605,7 +604,7 @@ namespace Pelbevel.MyMath.Matrix
                     }
                     else
                     {
-                        str+=this._m[j][i].ToString()+",";
+                        str+=this._m[j][i].ToString(System.Globalization.CultureInfo.InvariantCulture)+",";
                     }
                 }
                 if(double.IsNaN(this._m[this.Cols-1][i]))
@@ -614,7 +613,7 @@ namespace Pelbevel.MyMath.Matrix
                 }
                 else
                 {
-                    str+=this._m[this.Cols-1][i].ToString()+"\r\n";
+                    str+=this._m[this.Cols-1][i].ToString(System.Globalization.CultureInfo.InvariantCulture)+"\r\n";
                 }
             }
 

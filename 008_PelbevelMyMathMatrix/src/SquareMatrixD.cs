@@ -301,7 +301,7 @@ namespace Pelbevel.MyMath.Matrix
 					{
 						// The root is taken with the sign of c to avoid cancellation, and the
 						// other root comes from the product C.
-						res[r].r = (-c-Math.Sign(c)*d1)/2;
+						res[r].r = (-c-(c<0 ? -1 : 1)*d1)/2;
 						res[r-1].r = C/res[r].r;
 						res[r].i = 0;
 						res[r-1].i = 0;
@@ -355,7 +355,7 @@ namespace Pelbevel.MyMath.Matrix
 							e2=H[p+1,p]*(H[p,p]+H[p+1,p+1]-a);
 							e3=H[p+1,p]*H[p+2,p+1];
 						}
-						d1=Math.Sign(e1)*Math.Sqrt(e1*e1+e2*e2+e3*e3);
+						d1=(e1<0 ? -1 : 1)*Math.Sqrt(e1*e1+e2*e2+e3*e3);
 						if(Math.Abs(d1)>0)
 						{
 							if(n!=p)
@@ -452,7 +452,7 @@ namespace Pelbevel.MyMath.Matrix
 				}
 
 				c=d*Math.Sqrt(c);
-				if(c+1.0==1.0)
+				if(d==0 || c+1.0==1.0)
 				{
 					return false;
 				}

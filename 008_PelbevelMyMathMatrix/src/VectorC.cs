@@ -48,7 +48,7 @@ public class VectorC {
 		int start = 0;
 		for (int i = 0; i < sb.Length - 3; i++) {
 			if (sb[i] == ')' && sb[i + 1] == ',' && sb[i + 2] == '(') {
-				hou[k] = sb.Substring(start, i - start);
+				hou[k] = sb.Substring(start, i - start + 1);
 				k++;
 				start = i + 2;
 			}

@@ -44,8 +44,8 @@ namespace Pelbevel.MyMath.Matrix
         }
 
         /// <summary>
-        /// Parses one comma-separated line, trimming in the same way as the matrix parser. Newlines
-        /// are dropped here, so multi-line input is read as a single row.
+        /// Parses one comma-separated line, trimming in the same way as the matrix parser. A newline
+        /// counts as a comma, so multi-line input is read as a single row.
         /// </summary>
         public VectorD(string str)
         {
@@ -73,6 +73,10 @@ namespace Pelbevel.MyMath.Matrix
                 {
                     sb.Append(str[i]);
                 }
+                else if(str[i]=='\n' && sb.Length>0 && sb[sb.Length-1]!=',')
+                {
+                    sb.Append(',');
+                }
             }
 
             string s=sb.ToString();
@@ -86,7 +90,7 @@ namespace Pelbevel.MyMath.Matrix
                 }
                 else
                 {
-                    _v[i]=System.Convert.ToDouble(v[i]);
+                    _v[i]=System.Convert.ToDouble(v[i], System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
         }
@@ -106,7 +110,7 @@ namespace Pelbevel.MyMath.Matrix
                 }
                 else
                 {
-                    str+=this._v[i].ToString()+",";
+                    str+=this._v[i].ToString(System.Globalization.CultureInfo.InvariantCulture)+",";
                 }
             }
             if(double.IsNaN(this._v[this._v.Length-1]))
@@ -115,7 +119,7 @@ namespace Pelbevel.MyMath.Matrix
             }
             else
             {
-                str+=this._v[this._v.Length-1];
+                str+=this._v[this._v.Length-1].ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
             return str;
         }

@@ -38,8 +38,8 @@ namespace Pelbevel.MyMath
 			}
 			string strsub = str.Substring(1,str.Length-2);
 			string [] strArray = strsub.Split(',');
-			r = System.Convert.ToDouble(strArray[0]);
-			i = System.Convert.ToDouble(strArray[1]);
+			r = System.Convert.ToDouble(strArray[0], System.Globalization.CultureInfo.InvariantCulture);
+			i = System.Convert.ToDouble(strArray[1], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		/// <summary>
 		/// construct a ComplexNumber with  a double as real number value
@@ -137,7 +137,7 @@ namespace Pelbevel.MyMath
 		{
 			
 			// Produces the same "(r,i)" shape that the string constructor reads.
-			return "(" + r.ToString() + "," + i.ToString() + ")";
+			return "(" + r.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + i.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
 		}
 	}
 }

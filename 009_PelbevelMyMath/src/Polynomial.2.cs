@@ -187,7 +187,7 @@ namespace Pelbevel.MyMath
 					{
 						_data[powerVal] = 1.0;
 					}
-					else if ( startID > endID )
+					else if ( startID >= endID )
 					{
 						_data[powerVal] = System.Convert.ToDouble(tmpstr.Substring(0,endID +1));
 					}

@@ -58,8 +58,8 @@ namespace Pelbevel.MyMath
 			string strSubd = str.Substring(1,str.Length-2);
 			string [] strArray = strSubd.Split(',');
 			
-			x = Convert.ToDouble(strArray[0]);
-			y = Convert.ToDouble(strArray[1]);
+			x = Convert.ToDouble(strArray[0], System.Globalization.CultureInfo.InvariantCulture);
+			y = Convert.ToDouble(strArray[1], System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 }
