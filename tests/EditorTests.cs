@@ -124,6 +124,37 @@ namespace Tests
         }
 
         [Fact]
+        public void AreaBoxesWaitForAnAreaTakeWholeNumbersAndKeepEachAreasSize()
+        {
+            Enter("areaPage");
+            Choose("hAlignBox", HorizontalAlignment.LEFT);
+            Choose("leftBox", "New Tab");
+            Find<TextBox>("topMarBox").Text = "5";
+
+            Area a4 = ((ALMEngine)form.LayoutEngine).LayoutSpec.Areas.Single(a => a.Content == Named("A4"));
+            Area a3 = ((ALMEngine)form.LayoutEngine).LayoutSpec.Areas.Single(a => a.Content == Named("A3"));
+            // Its maximum keeps the button narrower than the area prefers.
+            a4.MaxContentSize = new Size(40, 40);
+            a4.PrefContentSize = new Size(50, 30);
+            a3.PrefContentSize = new Size(40, 20);
+            ALMEditor canvas = Enter("areaPage");
+            Click(canvas, Centre(Named("A4")));
+            Assert.Same(a4, canvas.selectedArea);
+            Click(canvas, Centre(Named("A3")));
+            Assert.Same(a3, canvas.selectedArea);
+            Assert.Equal(new Size(50, 30), a4.PrefContentSize);
+            Assert.Equal(new Size(40, 20), a3.PrefContentSize);
+            Assert.Equal("20", Find<TextBox>("prefHeightBox").Text);
+            Find<TextBox>("prefHeightBox").Text = "";
+            Find<TextBox>("prefWidthBox").Text = "60";
+            Assert.Equal(new Size(60, 20), a3.PrefContentSize);
+
+            Find<TextBox>("leftMarBox").Text = "-";
+            Find<TextBox>("leftMarBox").Text = "x";
+            Assert.Equal(0, a3.LeftMargin);
+        }
+
+        [Fact]
         public void ConstraintsTabShowsTheEquationPenaltiesAndTabs()
         {
             ALMEditor canvas = Enter("constraintPage");
@@ -145,6 +176,9 @@ namespace Tests
             Row[] rows = Find<ComboBox>("rowBox").Items.OfType<Row>().ToArray();
             Choose("rowBox", rows[2]);
             Assert.Equal(rows[2], canvas.selectedRow);
+            Choose("rowBox", "New");
+            Assert.Same(((ALMEngine)form.LayoutEngine).LayoutSpec.Rows.Last(), canvas.selectedRow);
+            Assert.Contains(canvas.selectedRow, Find<ComboBox>("rowBox").Items.Cast<object>());
             Click(canvas, new Point(5, Middle(rows[4].Top, rows[4].Bottom)));
             Assert.Equal(rows[4], canvas.selectedRow);
             Assert.Equal(rows[4], Find<ComboBox>("rowBox").SelectedItem);

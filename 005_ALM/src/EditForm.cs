@@ -734,8 +734,8 @@ namespace ALM
         topBox.SelectedItem = aLMEditor.selectedArea.Top;
         rightBox.SelectedItem = aLMEditor.selectedArea.Right;
         bottomBox.SelectedItem = aLMEditor.selectedArea.Bottom;
-        prefWidthBox.Text = aLMEditor.selectedArea.content.PreferredSize.Width.ToString();
-        prefHeightBox.Text = aLMEditor.selectedArea.content.PreferredSize.Height.ToString();
+        prefWidthBox.Text = aLMEditor.selectedArea.PrefContentSize.Width.ToString();
+        prefHeightBox.Text = aLMEditor.selectedArea.PrefContentSize.Height.ToString();
         hAlignBox.SelectedItem = aLMEditor.selectedArea.HAlignment;
         vAlignBox.SelectedItem = aLMEditor.selectedArea.VAlignment;
         leftMarBox.Text = aLMEditor.selectedArea.LeftMargin.ToString();
@@ -799,6 +799,8 @@ namespace ALM
 
         private void leftBox_SelectionChangeCommitted(object sender, EventArgs e)
         {
+            if (aLMEditor.selectedArea == null)
+                return;
             if (leftBox.SelectedItem.ToString().Equals("New Tab"))
             {
                 aLMEditor.selectedArea.Left = aLMEngine.LayoutSpec.AddXTab();
@@ -812,6 +814,8 @@ namespace ALM
 
         private void topBox_SelectionChangeCommitted(object sender, EventArgs e)
         {
+            if (aLMEditor.selectedArea == null)
+                return;
             if (topBox.SelectedItem.ToString().Equals("New Tab"))
             {
                 aLMEditor.selectedArea.Top = aLMEngine.LayoutSpec.AddYTab();
@@ -826,6 +830,8 @@ namespace ALM
 
         private void rightBox_SelectionChangeCommitted(object sender, EventArgs e)
         {
+            if (aLMEditor.selectedArea == null)
+                return;
             if (rightBox.SelectedItem.ToString().Equals("New Tab"))
             {
                 aLMEditor.selectedArea.Right = aLMEngine.LayoutSpec.AddXTab();
@@ -839,6 +845,8 @@ namespace ALM
 
         private void bottomBox_SelectionChangeCommitted(object sender, EventArgs e)
         {
+            if (aLMEditor.selectedArea == null)
+                return;
             if (bottomBox.SelectedItem.ToString().Equals("New Tab"))
             {
                 aLMEditor.selectedArea.Bottom = aLMEngine.LayoutSpec.AddYTab();
@@ -852,6 +860,8 @@ namespace ALM
 
         private void hAlignBox_SelectionChangeCommitted(object sender, EventArgs e)
         {
+            if (aLMEditor.selectedArea == null)
+                return;
             aLMEditor.selectedArea.HAlignment = (HorizontalAlignment)hAlignBox.SelectedItem;
             aLMEditor.Invalidate();
             parent.PerformLayout();
@@ -859,6 +869,8 @@ namespace ALM
 
         private void vAlignBox_SelectionChangeCommitted(object sender, EventArgs e)
         {
+            if (aLMEditor.selectedArea == null)
+                return;
             aLMEditor.selectedArea.VAlignment = (VerticalAlignment)vAlignBox.SelectedItem;
             aLMEditor.Invalidate();
             parent.PerformLayout();
@@ -937,23 +949,26 @@ namespace ALM
 
         private void prefWidthBox_TextChanged(object sender, EventArgs e)
         {
-            if (!prefWidthBox.Text.Equals("") && aLMEditor.selectedArea.PrefContentSize.Width != Convert.ToInt32(prefWidthBox.Text) &&
+            int width;
+            if (aLMEditor.selectedArea != null && int.TryParse(prefWidthBox.Text, out width) && aLMEditor.selectedArea.PrefContentSize.Width != width &&
                 !aLMEditor.selectedArea.AutoPrefContentSize)
-                aLMEditor.selectedArea.PrefContentSize = new Size(Convert.ToInt32(prefWidthBox.Text), Convert.ToInt32(prefHeightBox.Text));
+                aLMEditor.selectedArea.PrefContentSize = new Size(width, aLMEditor.selectedArea.PrefContentSize.Height);
         }
 
         private void prefHeightBox_TextChanged(object sender, EventArgs e)
         {
-            if (!prefHeightBox.Text.Equals("") && aLMEditor.selectedArea.PrefContentSize.Height != Convert.ToInt32(prefHeightBox.Text) &&
+            int height;
+            if (aLMEditor.selectedArea != null && int.TryParse(prefHeightBox.Text, out height) && aLMEditor.selectedArea.PrefContentSize.Height != height &&
                  !aLMEditor.selectedArea.AutoPrefContentSize)
-                aLMEditor.selectedArea.PrefContentSize = new Size(Convert.ToInt32(prefWidthBox.Text), Convert.ToInt32(prefHeightBox.Text));
+                aLMEditor.selectedArea.PrefContentSize = new Size(aLMEditor.selectedArea.PrefContentSize.Width, height);
         }
 
         private void leftMarBox_TextChanged(object sender, EventArgs e)
         {
-            if (!leftMarBox.Text.Equals("") && aLMEditor.selectedArea.LeftMargin != Convert.ToInt32(leftMarBox.Text))
+            int margin;
+            if (aLMEditor.selectedArea != null && int.TryParse(leftMarBox.Text, out margin) && aLMEditor.selectedArea.LeftMargin != margin)
             {
-                aLMEditor.selectedArea.LeftMargin = Convert.ToInt32(leftMarBox.Text);
+                aLMEditor.selectedArea.LeftMargin = margin;
                 aLMEditor.Invalidate();
                 this.parent.PerformLayout();
             }
@@ -961,9 +976,10 @@ namespace ALM
 
         private void topMarBox_TextChanged(object sender, EventArgs e)
         {
-            if (!topMarBox.Text.Equals("") && aLMEditor.selectedArea.TopMargin != Convert.ToInt32(topMarBox.Text))
+            int margin;
+            if (aLMEditor.selectedArea != null && int.TryParse(topMarBox.Text, out margin) && aLMEditor.selectedArea.TopMargin != margin)
             {
-                aLMEditor.selectedArea.TopMargin = Convert.ToInt32(topMarBox.Text);
+                aLMEditor.selectedArea.TopMargin = margin;
                 aLMEditor.Invalidate();
                 this.parent.PerformLayout();
             }
@@ -971,9 +987,10 @@ namespace ALM
 
         private void rightMarBox_TextChanged(object sender, EventArgs e)
         {
-            if (!rightMarBox.Text.Equals("") && aLMEditor.selectedArea.RightMargin != Convert.ToInt32(rightMarBox.Text))
+            int margin;
+            if (aLMEditor.selectedArea != null && int.TryParse(rightMarBox.Text, out margin) && aLMEditor.selectedArea.RightMargin != margin)
             {
-                aLMEditor.selectedArea.RightMargin = Convert.ToInt32(rightMarBox.Text);
+                aLMEditor.selectedArea.RightMargin = margin;
                 aLMEditor.Invalidate();
                 this.parent.PerformLayout();
             }
@@ -981,9 +998,10 @@ namespace ALM
 
         private void bottomMarBox_TextChanged(object sender, EventArgs e)
         {
-            if (!bottomMarBox.Text.Equals("") && aLMEditor.selectedArea.BottomMargin != Convert.ToInt32(bottomMarBox.Text))
+            int margin;
+            if (aLMEditor.selectedArea != null && int.TryParse(bottomMarBox.Text, out margin) && aLMEditor.selectedArea.BottomMargin != margin)
             {
-                aLMEditor.selectedArea.BottomMargin = Convert.ToInt32(bottomMarBox.Text);
+                aLMEditor.selectedArea.BottomMargin = margin;
                 aLMEditor.Invalidate();
                 this.parent.PerformLayout();
             }
@@ -1011,7 +1029,13 @@ namespace ALM
 
         private void rowBox_SelectionChangeCommitted(object sender, EventArgs e)
         {
-          aLMEditor.selectedRow = (Row)rowBox.SelectedItem;
+          if (rowBox.SelectedItem.ToString().Equals("New"))
+          {
+            aLMEditor.selectedRow = aLMEngine.LayoutSpec.AddRow();
+            rowBox.Items.Add(aLMEditor.selectedRow);
+          }
+          else
+            aLMEditor.selectedRow = (Row)rowBox.SelectedItem;
           aLMEditor.Invalidate();
           parent.PerformLayout();
         }
