@@ -3,15 +3,6 @@ using System;
 namespace Pelbevel.MyMath
 {
 	/// <summary>
-	/// MyMathException uses to catch exception
-	/// </summary>
-	public class MyMathException : System.ApplicationException 
-	{ 
-		public MyMathException( string message ) : 
-			base( message ) { } 
-	} // end class MyMathException
-
-	/// <summary>
 	/// PointD : a point wit x,y coord.
 	/// </summary>
 	public class PointD
