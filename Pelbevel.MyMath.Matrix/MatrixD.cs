@@ -512,7 +512,7 @@ namespace Pelbevel.MyMath.Matrix
                 double [] vv=new double[r.Length];
                 for(int i=0; i<vv.Length; i++)
                 {
-                    vv[i]=(double)(v[i][j]);
+                    vv[i]=v[i][j];
                 }
                 this._m[j]=new VectorD(vv);
             }

@@ -446,7 +446,7 @@ namespace Pelbevel.MyMath.Matrix
 		/// </summary>
 		public MatrixI(String m)
 		{
-			StringBuilder maint = new StringBuilder();
+			StringBuilder sb = new StringBuilder();
 
 			int begin=0,end=0;
             int i;
@@ -473,12 +473,11 @@ namespace Pelbevel.MyMath.Matrix
 				// '.' reaches Convert.ToInt32 and makes it throw.
 				if((m[i]>='0' && m[i]<='9') || m[i]=='.' || m[i]=='-' || m[i]=='\n' || m[i]==',')
 				{
-					maint.Append(m[i]);
+					sb.Append(m[i]);
 				}
 			}
 
-			string AuxStr = maint.ToString();
-			String [] s = AuxStr.Split(new char[]{'\n'});
+			String [] s = sb.ToString().Split(new char[]{'\n'});
 			Int32[][] I = new Int32[s.Length][];
 			for(int j=0;j<s.Length;j++)
 			{

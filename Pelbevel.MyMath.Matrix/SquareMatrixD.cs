@@ -10,10 +10,10 @@ namespace Pelbevel.MyMath.Matrix
 	{
 		public SquareMatrixD(VectorD [] p) : base (p)
 		{
-			IsSquareMatrix();
+			CheckSquareMatrix();
 		}
 
-		private void IsSquareMatrix()
+		private void CheckSquareMatrix()
 		{
 			if(this.Cols!=this.Rows)
 			{
@@ -23,17 +23,17 @@ namespace Pelbevel.MyMath.Matrix
 
 		public SquareMatrixD(Double [][] p) : base (p)
 		{
-			IsSquareMatrix();
+			CheckSquareMatrix();
 		}
 
 		public SquareMatrixD(String m) : base(m)
 		{
-			IsSquareMatrix();
+			CheckSquareMatrix();
 		}
 
 		public SquareMatrixD(MatrixD p) : base(p)
 		{
-			IsSquareMatrix();
+			CheckSquareMatrix();
 		}
 
 		/// <summary>

@@ -33,28 +33,28 @@ public class VectorC {
 	/// Splits at each ")," followed by "(". A piece keeps its closing ")" and starts after the
 	/// comma, so the "(" stays with the next piece. The scan stops three characters before the end.
 	/// </summary>
-	private string[] mySplit(string sb) {
+	private string[] mySplit(string str) {
 		int k = 1;
-		for (int i = 0; i < sb.Length - 3; i++) {
-			if (sb[i] == ')' && sb[i + 1] == ',' && sb[i + 2] == '(') {
+		for (int i = 0; i < str.Length - 3; i++) {
+			if (str[i] == ')' && str[i + 1] == ',' && str[i + 2] == '(') {
 				k++;
 				i = i + 2;
 			}
 		}
 		// The first pass counted the pieces, which sizes the array. The last piece is filled after
 		// the loop.
-		string[] hou = new string[k];
+		string[] pieces = new string[k];
 		k = 0;
 		int start = 0;
-		for (int i = 0; i < sb.Length - 3; i++) {
-			if (sb[i] == ')' && sb[i + 1] == ',' && sb[i + 2] == '(') {
-				hou[k] = sb.Substring(start, i - start + 1);
+		for (int i = 0; i < str.Length - 3; i++) {
+			if (str[i] == ')' && str[i + 1] == ',' && str[i + 2] == '(') {
+				pieces[k] = str.Substring(start, i - start + 1);
 				k++;
 				start = i + 2;
 			}
 		}
-		hou[hou.Length - 1] = sb.Substring(start, sb.Length - start);
-		return hou;
+		pieces[pieces.Length - 1] = str.Substring(start, str.Length - start);
+		return pieces;
 	}
 	public override string ToString() {
 		string re = "";

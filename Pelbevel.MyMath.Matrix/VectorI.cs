@@ -51,7 +51,7 @@ namespace Pelbevel.MyMath.Matrix
 		/// </summary>
 		public VectorI(String str)
 		{
-			StringBuilder vi = new StringBuilder();
+			StringBuilder sb = new StringBuilder();
 
 			int begin =0,end=0;
             int i;
@@ -76,12 +76,11 @@ namespace Pelbevel.MyMath.Matrix
 			{
 				if((str[i]>='0' && str[i]<='9') || str[i]=='-' || str[i]==',')
 				{
-					vi.Append(str[i]);
+					sb.Append(str[i]);
 				}
 			}
 
-			string AuxStr = vi.ToString();
-			String [] s = AuxStr.Split(new char[]{','});
+			String [] s = sb.ToString().Split(new char[]{','});
 			this._v = new int[s.Length];
 			for(i=0;i<this._v.Length;i++)
 			{

@@ -184,7 +184,7 @@ namespace Pelbevel.MyMath.Plan
 
 			bool isDone=true;
 
-			SquareMatrixD invA=default(SquareMatrixD);
+			SquareMatrixD invA;
 			//A_H^-1
 			if(!A_H.Div(out invA))
 				return LinearPlanResultType.Error;
@@ -195,15 +195,15 @@ namespace Pelbevel.MyMath.Plan
 			VectorD CbInvA;
 			double ratio=0;	//deviation ratio: b[i]/A[j]
 
-			int  i2=0;
+			int  step=0;
 			int j2;
 			for(;;)
 			{
-				i2++;
+				step++;
 				if(this.OnStep!=null)
-					this.OnStep(this,new LinearPlanEventArgs(i2));
+					this.OnStep(this,new LinearPlanEventArgs(step));
 				// Caps iterations at the column count and reports Error past it.
-				if(i2>ExpA.Cols)	// like Cols*Rows 
+				if(step>ExpA.Cols)	// like Cols*Rows 
 					return LinearPlanResultType.Error;
 				y=invA.RightMultiplyByColumn(CurB);
 			

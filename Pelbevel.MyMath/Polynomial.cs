@@ -345,7 +345,7 @@ namespace Pelbevel.MyMath
 		/// <summary>
 		/// times a double
 		/// </summary>
-		/// <param name="k">double value norlhsally a real number</param>
+		/// <param name="k">double value normally a real number</param>
 		/// <param name="rhs">rhs</param>
 		/// <returns>product of the double value and rhs</returns>
 		public static Polynomial operator *( double k, Polynomial rhs)
