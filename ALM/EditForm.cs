@@ -287,7 +287,7 @@ namespace ALM
             this.areaPage.TabIndex = 0;
             this.areaPage.Text = "Areas";
             this.areaPage.UseVisualStyleBackColor = true;
-            this.areaPage.Enter += new System.EventHandler(this.tabPage1_Enter);
+            this.areaPage.Enter += new System.EventHandler(this.areaPage_Enter);
             // 
             // showYTabLabel
             // 
@@ -495,7 +495,7 @@ namespace ALM
             this.constraintPage.TabIndex = 1;
             this.constraintPage.Text = "Constraints";
             this.constraintPage.UseVisualStyleBackColor = true;
-            this.constraintPage.Enter += new System.EventHandler(this.tabPage2_Enter);
+            this.constraintPage.Enter += new System.EventHandler(this.constraintPage_Enter);
             // 
             // negPenaltyTextBox
             // 
@@ -659,19 +659,17 @@ namespace ALM
             rightBox.Items.Add("New Tab");
             topBox.Items.Add("New Tab");
             bottomBox.Items.Add("New Tab");
-            Variable v;
             foreach (Variable var in aLMEngine.LayoutSpec.Variables)
             {
-                v = var;
-                if (v is XTab)
+                if (var is XTab)
                 {
-                    leftBox.Items.Add(v);
-                    rightBox.Items.Add(v);
+                    leftBox.Items.Add(var);
+                    rightBox.Items.Add(var);
                 }
-                else if (v is YTab)
+                else if (var is YTab)
                 {
-                    topBox.Items.Add(v);
-                    bottomBox.Items.Add(v);
+                    topBox.Items.Add(var);
+                    bottomBox.Items.Add(var);
                 }
             }
 
@@ -685,10 +683,9 @@ namespace ALM
             constraintBox.SelectedItem = constraintBox.Items[0];
             foreach (Variable var in ((Constraint)constraintBox.SelectedItem).Vars)
             {
-                v = var;
-                aLMEditor.selectedTabs.Add(v);
+                aLMEditor.selectedTabs.Add(var);
             }
-            constEquationBox.Text = (constraintBox.SelectedItem.ToString());
+            constEquationBox.Text = constraintBox.SelectedItem.ToString();
 
             hAlignBox.Items.AddRange(new object[] {
             HorizontalAlignment.LEFT,
@@ -882,7 +879,7 @@ namespace ALM
             aLMEngine.QuitEdit();
         }
 
-        private void tabPage1_Enter(object sender, EventArgs e)
+        private void areaPage_Enter(object sender, EventArgs e)
         {
           parent.Controls.Clear();
           aLMEditor.mode = ALMEditor.Mode.AreaEdit;
@@ -892,7 +889,7 @@ namespace ALM
           parent.PerformLayout();
         }
 
-        private void tabPage2_Enter(object sender, EventArgs e)
+        private void constraintPage_Enter(object sender, EventArgs e)
         {
           parent.Controls.Clear();
           aLMEditor.mode = ALMEditor.Mode.ConstraintEdit;
@@ -933,16 +930,14 @@ namespace ALM
             }
             else
             {
-                constEquationBox.Text = constr.ToString();
+                constEquationBox.Text = constr;
                 posPenaltyTextBox.Text = "0";
                 negPenaltyTextBox.Text = "0";
             }
             aLMEditor.selectedTabs.Clear();
-            Variable v;
             foreach (Variable var in ((Constraint)constraintBox.SelectedItem).Vars)
             {
-                v = var;
-                aLMEditor.selectedTabs.Add(v);
+                aLMEditor.selectedTabs.Add(var);
             }
             aLMEditor.Invalidate();
         }
