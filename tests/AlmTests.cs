@@ -7,7 +7,7 @@ using HorizontalAlignment = ALM.HorizontalAlignment;
 
 namespace Tests
 {
-    /// <summary>Jobs L6 and L7: LayoutSpec's rules and ALMEngine's layout passes.</summary>
+    /// <summary>LayoutSpec's rules and ALMEngine's layout passes.</summary>
     public class AlmTests
     {
         static Panel LaidOut(LayoutSpec spec, Size size, params Control[] controls)

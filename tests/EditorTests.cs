@@ -10,7 +10,7 @@ using HorizontalAlignment = ALM.HorizontalAlignment;
 
 namespace Tests
 {
-    /// <summary>Jobs P3 and E1-E5: TestRowColumnEdit with the layout editor it opens.</summary>
+    /// <summary>TestRowColumnEdit with the layout editor it opens.</summary>
     public class EditorTests : IDisposable
     {
         readonly Form form = new TestRowColumnEdit.Form1();

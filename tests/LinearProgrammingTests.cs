@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs L1-L5: LinearSpec on lp_solve.</summary>
+    /// <summary>LinearSpec on lp_solve.</summary>
     public class LinearProgrammingTests
     {
         // max 3x+5y with x<=4, 2y<=12, 3x+2y<=18: x=2, y=6, 36

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs M1-M3: complex numbers, points and polynomials.</summary>
+    /// <summary>Complex numbers, points and polynomials.</summary>
     public class MathTests
     {
         [Fact]

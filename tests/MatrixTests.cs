@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs M4-M6: vectors, matrices and square matrices.</summary>
+    /// <summary>Vectors, matrices and square matrices.</summary>
     public class MatrixTests
     {
         [Fact]

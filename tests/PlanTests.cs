@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Job M7: the simplex solver LinearPlan.</summary>
+    /// <summary>The simplex solver LinearPlan.</summary>
     public class PlanTests
     {
         static LinearPlan Plan(string columns, EquationType[] types, string b, string c, bool max)

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs P1, P2, P4 and P5: the programs that use ALM, through their own Form1 and Main.</summary>
+    /// <summary>The programs that use ALM, through their own Form1 and Main.</summary>
     public class ProgramTests
     {
         static Control Button(Control form, string text)
