@@ -36,14 +36,9 @@ namespace ALM
             DoubleBuffered = true;
         }
 
-        static int Position(Variable tab)
-        {
-            return (int)Math.Round(tab.Value);
-        }
-
         static Rectangle Rect(Variable left, Variable top, Variable right, Variable bottom)
         {
-            return Rectangle.FromLTRB(Position(left), Position(top), Position(right), Position(bottom));
+            return Rectangle.FromLTRB(LayoutSpec.Position(left), LayoutSpec.Position(top), LayoutSpec.Position(right), LayoutSpec.Position(bottom));
         }
 
         static Rectangle Rect(Area area)
@@ -82,9 +77,9 @@ namespace ALM
         void DrawTab(Graphics g, Pen pen, Variable tab)
         {
             if (tab is XTab)
-                g.DrawLine(pen, Position(tab), 0, Position(tab), Height);
+                g.DrawLine(pen, LayoutSpec.Position(tab), 0, LayoutSpec.Position(tab), Height);
             else if (tab is YTab)
-                g.DrawLine(pen, 0, Position(tab), Width, Position(tab));
+                g.DrawLine(pen, 0, LayoutSpec.Position(tab), Width, LayoutSpec.Position(tab));
         }
 
         protected override void OnMouseClick(MouseEventArgs e)
@@ -94,9 +89,9 @@ namespace ALM
             if (mode == Mode.AreaEdit)
                 selectedArea = spec.Areas.Find(a => Rect(a).Contains(e.Location));
             else if (mode == Mode.RowEdit)
-                selectedRow = spec.Rows.Find(r => Position(r.Top) <= e.Y && e.Y < Position(r.Bottom));
+                selectedRow = spec.Rows.Find(r => LayoutSpec.Position(r.Top) <= e.Y && e.Y < LayoutSpec.Position(r.Bottom));
             else if (mode == Mode.ColumnEdit)
-                selectedColumn = spec.Columns.Find(c => Position(c.Left) <= e.X && e.X < Position(c.Right));
+                selectedColumn = spec.Columns.Find(c => LayoutSpec.Position(c.Left) <= e.X && e.X < LayoutSpec.Position(c.Right));
             Invalidate();
             engine.editForm.UpdateEditForm();
         }

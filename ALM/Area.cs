@@ -139,7 +139,7 @@ namespace ALM
         internal void DoLayout()
         {
             if (content == null) return;
-            Rectangle cell = Rectangle.FromLTRB(Round(left) + leftMargin, Round(top) + topMargin, Round(right) - rightMargin, Round(bottom) - bottomMargin);
+            Rectangle cell = Rectangle.FromLTRB(LayoutSpec.Position(left) + leftMargin, LayoutSpec.Position(top) + topMargin, LayoutSpec.Position(right) - rightMargin, LayoutSpec.Position(bottom) - bottomMargin);
             Rectangle b = content.Bounds;
             int width = Math.Min(prefContentSize.Width, cell.Width), height = Math.Min(prefContentSize.Height, cell.Height);
             switch (HAlignment)
@@ -157,11 +157,6 @@ namespace ALM
                 case VerticalAlignment.FILL: b.Y = cell.Y; b.Height = cell.Height; break;
             }
             content.Bounds = b;
-        }
-
-        static int Round(Variable tab)
-        {
-            return (int)Math.Round(tab.Value);
         }
     }
 }

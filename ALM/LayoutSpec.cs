@@ -119,7 +119,7 @@ namespace ALM
             if (extreme == null)
             {
                 Solve();
-                size = new Size((int)Math.Round(Right.Value), (int)Math.Round(Bottom.Value));
+                size = new Size(Position(Right), Position(Bottom));
             }
             else
             {
@@ -144,6 +144,14 @@ namespace ALM
         {
             SetObjFunction(new[] { 1.0 }, new Variable[] { tab });
             if (Solve() != ResultType.OPTIMAL) return int.MaxValue;
+            return Position(tab);
+        }
+
+        /// <summary>
+        /// A tab's solved value as a whole pixel.
+        /// </summary>
+        internal static int Position(Variable tab)
+        {
             return (int)Math.Round(tab.Value);
         }
     }
